@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using lorrevia.com.Bridge.Common;
 
 namespace lorrevia.com.Bridge.ExcelOperation
 {

@@ -56,27 +56,39 @@ namespace lorrevia.com.Bridge.ExcelOperation
 				// Excel alive.
 				foreach( object  aRows in m_ExcelSheets )
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject( aRows );
+					doReleaseComObject( aRows );
 				}
-				System.Runtime.InteropServices.Marshal.ReleaseComObject( m_ExcelSheets );
+				doReleaseComObject( m_ExcelSheets );
 				m_ExcelSheets = null;
 			}
 			if( m_ExcelWorkbook != null )
 			{
 				// Closed without saving; changes are kept only if Save was called first.
 				m_ExcelWorkbook.Close( false , Type.Missing , Type.Missing );
-				System.Runtime.InteropServices.Marshal.ReleaseComObject( m_ExcelWorkbook );
+				doReleaseComObject( m_ExcelWorkbook );
 				m_ExcelWorkbook = null;
 			}
 			if( m_ExcelWorkbooks != null )
 			{
-				System.Runtime.InteropServices.Marshal.ReleaseComObject( m_ExcelWorkbooks );
+				doReleaseComObject( m_ExcelWorkbooks );
 				m_ExcelWorkbooks = null;
 			}
 			if( m_ExcelApplication != null )
 			{
-				System.Runtime.InteropServices.Marshal.ReleaseComObject( m_ExcelApplication );
+				doReleaseComObject( m_ExcelApplication );
 				m_ExcelApplication = null;
+			}
+		}
+
+		/// <summary>
+		/// Releases a COM object; an object that is not one (the interop stand-in's, where no Excel
+		/// is installed) is left to the garbage collector.
+		/// </summary>
+		private static void  doReleaseComObject( object  inObject )
+		{
+			if( System.Runtime.InteropServices.Marshal.IsComObject( inObject ) )
+			{
+				System.Runtime.InteropServices.Marshal.ReleaseComObject( inObject );
 			}
 		}
 
