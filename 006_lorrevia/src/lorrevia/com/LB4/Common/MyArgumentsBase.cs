@@ -26,6 +26,9 @@ namespace lorrevia.com.LB4.Common
         private JsonTask m_JsonTask;
         public JsonTask JsonTask { get { return m_JsonTask; } }
 
+        private JsonOwner m_JsonOwner;
+        public JsonOwner JsonOwner { get { return m_JsonOwner; } }
+
         #region Argument Values
 
         // -o
@@ -131,6 +134,26 @@ namespace lorrevia.com.LB4.Common
             {
                 throw new EXEArgumentsErrorException("Invalid " + c_TaskCD);
             }
+        }
+
+        /// <summary>Loads JsonOwner; an invalid or unknown owner code is an argument error.</summary>
+        protected void GetJsonOwner()
+        {
+            UCSResultInfo resultInfo = UCSRestClient.Get(String.Format("/lb4api/2019-01-10/Owners/cd@{0}", OwnerCD));
+            if (resultInfo.HttpStatus == System.Net.HttpStatusCode.OK)
+            {
+                m_JsonOwner = JsonOwner.GetObject(resultInfo.Content);
+                return;
+            }
+            if (resultInfo.BadRequest_ErrorCD == BadRequest_ErrorCD.E9201)
+            {
+                throw new EXEArgumentsErrorException("Invalid " + c_OwnerCD);
+            }
+            if (resultInfo.BadRequest_ErrorCD == BadRequest_ErrorCD.E9202)
+            {
+                throw new EXEArgumentsErrorException("Owner Not Found");
+            }
+            throw resultInfo.UCSBadRequestException;
         }
 
         protected void GetJsonTask()

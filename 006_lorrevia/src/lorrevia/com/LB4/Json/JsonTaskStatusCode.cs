@@ -1,0 +1,14 @@
+namespace lorrevia.com.LB4.Json
+{
+    /// <summary>
+    /// Status of a task instance.
+    /// </summary>
+    public enum JsonTaskStatusCode
+    {
+        Waiting,
+        Running,
+        Complete,
+        Abort,
+        Cancel
+    }
+}
