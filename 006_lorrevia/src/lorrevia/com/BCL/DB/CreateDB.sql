@@ -1,0 +1,6 @@
+// Creates the BCL database. Each line is a format string (literal braces doubled):
+// {0} database name, {1} data file (.mdf), {2} data size MB, {3} log file (_log.ldf), {4} log size MB.
+CREATE DATABASE [{0}]
+ON PRIMARY (NAME = N'{0}', FILENAME = N'{1}', SIZE = {2}MB)
+LOG ON (NAME = N'{0}_log', FILENAME = N'{3}', SIZE = {4}MB);
+GO
