@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using TextReader = lorrevia.com.Bridge.Common.TextReader;
 
 namespace lorrevia.com.BCL.DB
 {
