@@ -40,6 +40,18 @@ namespace Enterprise.Tests.Bridge
             Assert.Equal("0930", t.SaveLocalHourMinute);
         }
 
+        [Theory]
+        [InlineData(null, false)]
+        [InlineData("0123456789ABCDEF0123456789ABCDE", false)]
+        [InlineData("0123456789ABCDEF0123456789ABCDEG", false)]
+        [InlineData("01234567-89AB-CDEF-0123-456789ABCDEF", false)]
+        [InlineData("0123456789ABCDEF0123456789ABCDEF", true)]
+        public void GUID_CheckGUIDString_UnFormat(string inText, bool inExpected)
+        {
+            Assert.Equal(inExpected, GUID.CheckGUIDString_UnFormat(inText));
+            Assert.True(GUID.CheckGUIDString_UnFormat(GUID.GetGUID()));
+        }
+
         [Fact]
         public void BSTRX_And_CSV_RoundTrip()
         {
