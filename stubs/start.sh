@@ -4,9 +4,11 @@
 #   - the LB4 service stand-in (stubs/LB4Center) at [BaseURL] of INI/UCS/UCSRestClient.ini
 #   - S3: moto_server at the S3Endpoint of [Endpoints] in INI/AWS/AWSEnvironments.ini, with the
 #     bucket lb4-transport
-# PIDs and logs go to stubs/run/. Running it again restarts both.
+#   - the SQL Server stand-in (stubs/SqlServer) at [DBFQDN],[DBPort] of INI/BCL/BCLDB.ini; the SQL
+#     batches it receives go to stubs/run/sqlserver.log
+# PIDs and logs go to stubs/run/. Running it again restarts all three.
 # Usage: stubs/start.sh          start (or restart)
-#        stubs/start.sh stop     stop both
+#        stubs/start.sh stop     stop all three
 set -euo pipefail
 HERE="$(cd "$(dirname "$0")" && pwd)"
 RUN="$HERE/run"
@@ -20,6 +22,8 @@ ini_value() {
 CENTER_URL="$(ini_value "$HERE/INI/UCS/UCSRestClient.ini" BaseURL)"
 S3_URL="$(ini_value "$HERE/INI/AWS/AWSEnvironments.ini" Endpoints | cut -d, -f4)"
 S3_HOSTPORT="${S3_URL#http://}"
+SQL_HOST="$(ini_value "$HERE/INI/BCL/BCLDB.ini" DBFQDN)"
+SQL_PORT="$(ini_value "$HERE/INI/BCL/BCLDB.ini" DBPort)"
 
 # Stops the process whose PID file is given, if it still runs.
 stop_one() {
@@ -36,11 +40,17 @@ stop_one() {
     fi
 }
 
-# Waits until the URL answers (any HTTP status) while the process $2 runs, or fails after 60 seconds.
+# Succeeds when something accepts TCP connections at host $1, port $2.
+tcp_open() {
+    (exec 3<>"/dev/tcp/$1/$2") 2>/dev/null
+}
+
+# Waits until the stand-in at $1 answers the check "${@:3}" while the process $2 runs, or fails after
+# 60 seconds.
 wait_for() {
     for _ in $(seq 120); do
         kill -0 "$(cat "$RUN/$2.pid")" 2>/dev/null || break
-        if curl -s -o /dev/null "$1"; then return 0; fi
+        if "${@:3}"; then return 0; fi
         sleep 0.5
     done
     echo "stand-in at $1 did not start; see $RUN/$2.log" >&2
@@ -50,6 +60,7 @@ wait_for() {
 mkdir -p "$RUN"
 stop_one center
 stop_one s3
+stop_one sqlserver
 if [ "${1:-}" = "stop" ]; then
     echo "stand-ins stopped"
     exit 0
@@ -58,6 +69,9 @@ fi
 for url in "$CENTER_URL" "$S3_URL"; do
     if curl -s -o /dev/null "$url/"; then echo "$url is in use by a process not started here" >&2; exit 1; fi
 done
+if tcp_open "$SQL_HOST" "$SQL_PORT"; then
+    echo "$SQL_HOST:$SQL_PORT is in use by a process not started here" >&2; exit 1
+fi
 
 if ! command -v moto_server >/dev/null 2>&1; then
     python3 -m pip install 'moto[server]' >"$RUN/pip.log" 2>&1
@@ -65,14 +79,19 @@ fi
 
 dotnet build "$HERE/LB4Center/LB4Center.csproj" -c Release -o "$RUN/LB4Center" >"$RUN/build.log" 2>&1 \
     || { cat "$RUN/build.log" >&2; exit 1; }
+dotnet build "$HERE/SqlServer/SqlServer.csproj" -c Release -o "$RUN/SqlServer" >"$RUN/build.log" 2>&1 \
+    || { cat "$RUN/build.log" >&2; exit 1; }
 
 nohup dotnet "$RUN/LB4Center/LB4Center.dll" --urls "$CENTER_URL" --DataFile "$HERE/LB4Center/data.json" \
     >"$RUN/center.log" 2>&1 </dev/null &
 echo $! >"$RUN/center.pid"
 nohup moto_server -H "${S3_HOSTPORT%:*}" -p "${S3_HOSTPORT##*:}" >"$RUN/s3.log" 2>&1 </dev/null &
 echo $! >"$RUN/s3.pid"
+nohup dotnet "$RUN/SqlServer/SqlServer.dll" "$SQL_HOST" "$SQL_PORT" >"$RUN/sqlserver.log" 2>&1 </dev/null &
+echo $! >"$RUN/sqlserver.pid"
 
-wait_for "$CENTER_URL/lb4api/2019-01-10/CompatibilityVersion" center
-wait_for "$S3_URL/" s3
+wait_for "$CENTER_URL" center curl -s -o /dev/null "$CENTER_URL/lb4api/2019-01-10/CompatibilityVersion"
+wait_for "$S3_URL" s3 curl -s -o /dev/null "$S3_URL/"
+wait_for "$SQL_HOST:$SQL_PORT" sqlserver tcp_open "$SQL_HOST" "$SQL_PORT"
 curl -s -o /dev/null -X PUT "$S3_URL/$BUCKET"
-echo "stand-ins started: service $CENTER_URL, S3 $S3_URL (bucket $BUCKET)"
+echo "stand-ins started: service $CENTER_URL, S3 $S3_URL (bucket $BUCKET), SQL Server $SQL_HOST:$SQL_PORT"

@@ -1,9 +1,7 @@
 using System;
-using System.Data.SqlClient;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
+using System.Linq;
+using System.Text.RegularExpressions;
 using lorrevia.com.BCL.DB;
 using Xunit;
 
@@ -11,37 +9,49 @@ namespace Enterprise.Tests.Programs
 {
     /// <summary>
     /// 006's copies of the BCL database classes (in LB4TaskTemplate, with the embedded scripts).
-    /// No SQL Server runs here, so CreateDB is followed as far as the connection.
+    /// CreateDB runs against the SQL Server stand-in.
     /// </summary>
     public class BCLTests
     {
         /// <summary>
-        /// All three scripts are read and formatted before the connection opens: a missing resource
-        /// or a bad brace would throw FileNotFoundException or FormatException instead of the
-        /// SqlException of the "server" here, a local port that hangs up at once (a closed port
-        /// would make SqlClient retry for its whole connect timeout).
+        /// CreateDB against the SQL Server stand-in (stubs/start.sh), which writes each batch it
+        /// receives to stubs/run/sqlserver.log followed by a "GO" line: the three scripts arrive in
+        /// order, filled in from BCLDB.ini and the given folder.
         /// </summary>
         [Fact]
-        public void CreateDB_FormatsAllScriptsBeforeTheConnectionFails()
+        public void CreateDB_SendsTheDatabaseUserAndTableScriptsInOrder()
         {
-            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
-            server.Start();
-            server.AcceptSocketAsync().ContinueWith(accept => accept.Result.Close(), TaskContinuationOptions.OnlyOnRanToCompletion);
-            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(root, "BCL"));
-            File.WriteAllText(Path.Combine(root, "BCL", "BCLDB.ini"), "[DBFQDN]\n127.0.0.1\n[DBPort]\n" + ((IPEndPoint)server.LocalEndpoint).Port + "\n");
+            string aLog = Path.Combine(ProgramRunner.RepositoryRoot, "stubs", "run", "sqlserver.log");
+            long aStart = new FileInfo(aLog).Length;
+            string aFolder = Path.Combine(Path.GetTempPath(), "bcldb");
             string oldRoot = Environment.GetEnvironmentVariable("BRG_INI_FOLDER");
-            Environment.SetEnvironmentVariable("BRG_INI_FOLDER", root);
+            Environment.SetEnvironmentVariable("BRG_INI_FOLDER", Path.Combine(ProgramRunner.RepositoryRoot, "stubs", "INI"));
             try
             {
-                Assert.Throws<SqlException>(() => BCLDBCreateClass.CreateDB(root));
+                BCLDBCreateClass.CreateDB(aFolder);
             }
             finally
             {
                 Environment.SetEnvironmentVariable("BRG_INI_FOLDER", oldRoot);
-                server.Stop();
-                Directory.Delete(root, true);
             }
+
+            string aSent;
+            using (FileStream aStream = new FileStream(aLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                aStream.Seek(aStart, SeekOrigin.Begin);
+                aSent = new StreamReader(aStream).ReadToEnd();
+            }
+            string[] aBatches = Regex.Split(aSent.Trim(), @"^GO\r?$", RegexOptions.Multiline)
+                .Select(b => b.Trim()).Where(b => b.Length > 0).ToArray();
+            Assert.Equal(3, aBatches.Length);
+            Assert.Contains("CREATE DATABASE [BCLDB]", aBatches[0]);
+            Assert.Contains("FILENAME = N'" + Path.Combine(aFolder, "BCLDB.mdf") + "', SIZE = 1024MB", aBatches[0]);
+            Assert.Contains("FILENAME = N'" + Path.Combine(aFolder, "BCLDB_log.ldf") + "', SIZE = 512MB", aBatches[0]);
+            Assert.StartsWith("CREATE LOGIN [bcluser] WITH PASSWORD = N'bclpassword', DEFAULT_DATABASE = [BCLDB];", aBatches[1]);
+            Assert.Contains("CREATE USER [bcluser] FOR LOGIN [bcluser];", aBatches[1]);
+            Assert.StartsWith("USE [BCLDB];", aBatches[2]);
+            Assert.Contains("CREATE TABLE [dbo].[CostMove]", aBatches[2]);
+            Assert.Contains("CREATE TABLE [dbo].[CostPerson]", aBatches[2]);
         }
 
         [Theory]
