@@ -48,14 +48,14 @@ namespace SqlServer
                     byte[] aMessage;
                     while ((aMessage = doReadMessage(aStream, out aType)) != null)
                     {
-                        byte[] aAnswer;
+                        byte[] aAnswer = doDone();
                         switch (aType)
                         {
                             case c_PreLogin:
                                 aAnswer = doPreLoginAnswer();
                                 break;
                             case c_Login7:
-                                aAnswer = doConcat(doLoginAck(), doDone());
+                                aAnswer = doConcat(doLoginAck(), aAnswer);
                                 break;
                             case c_SQLBatch:
                                 // ALL_HEADERS comes first; its first 4 bytes give its whole length.
@@ -65,10 +65,6 @@ namespace SqlServer
                                 {
                                     Console.WriteLine(aText.TrimEnd() + Environment.NewLine + "GO");
                                 }
-                                aAnswer = doDone();
-                                break;
-                            default:
-                                aAnswer = doDone();
                                 break;
                         }
                         doWritePacket(aStream, c_TabularResult, aAnswer);
