@@ -20,6 +20,7 @@ namespace Enterprise.Tests.Bridge
                 s.Cell("A2").Value = "template";
                 s.Cell("B2").Style.Font.Bold = true;
                 s.Cell("B3").Value = "end";
+                x.AddWorksheet("Empty");
                 x.SaveAs(file);
             }
             try
@@ -36,6 +37,8 @@ namespace Enterprise.Tests.Bridge
                     w["B3"] = "row3";
                     w.RemoveRow(1);
                     w.CopyTo("Copy").Dispose();
+                    // A row and a column past the used range (here of an empty sheet) are new ones.
+                    b["Empty"].ExlRows[0].ExlCells[1].Value_String = "new";
                     b.Save();
                 }
                 using (XLWorkbook x = new XLWorkbook(file))
@@ -46,6 +49,7 @@ namespace Enterprise.Tests.Bridge
                     Assert.True(s.Cell("B3").Style.Font.Bold);
                     Assert.Equal("end", s.Cell("B4").GetString());
                     Assert.Equal("end", x.Worksheet("Copy").Cell("B4").GetString());
+                    Assert.Equal("new", x.Worksheet("Empty").Cell("B1").GetString());
                 }
             }
             finally

@@ -96,6 +96,23 @@ namespace Enterprise.Tests.LB4
             }
         }
 
+        [Fact]
+        public void ScheduleWithoutEndDate_ClearsTheEndCell()
+        {
+            JsonTask task = JsonTask.GetObject(s_Client.Get(c_Tasks + "cd@TASK01").Content);
+            JsonSchedule schedule = JsonMembers<JsonSchedule>.GetMembers(s_Client, c_Tasks + task.TaskID + "/Schedules").First(item => item.EndDate != null);
+            ExcelSchedule excelSchedule = new ExcelSchedule(s_Client, c_OwnerCD);
+            using (TaskDefineWorkBook book = new TaskDefineWorkBook())
+            {
+                WorkSheet sheet = book.GetNewScheduleWorkSheet();
+                excelSchedule.SetExcel(sheet, schedule);
+                schedule.EndDate = null;
+                schedule.EndHHMM = null;
+                excelSchedule.SetExcel(sheet, schedule);
+                Assert.Null(excelSchedule.GetJson(sheet).EndDate);
+            }
+        }
+
         /// <summary>
         /// The properties of T that hold a value (null, "" and empty arrays left out: a cell cannot
         /// tell them apart), as JSON text.

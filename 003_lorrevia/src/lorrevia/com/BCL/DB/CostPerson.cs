@@ -17,8 +17,7 @@ namespace lorrevia.com.BCL.DB
 		/// <summary>
 		/// Wraps the department in ASCII parentheses unless already wrapped, then appends the
 		/// trimmed name. Example: "Sales" and " Ito " give "(Sales)Ito". Full-width parentheses are
-		/// converted first. The check uses the trimmed value, but the replacement starts from the
-		/// untrimmed one. Null input throws.
+		/// converted first. The department is trimmed before the check. Null input throws.
 		/// </summary>
 		public static string EditPersonName(string inDepartmentName, string inPersonName)
 		{
@@ -27,7 +26,7 @@ namespace lorrevia.com.BCL.DB
 			string aDepartmentName = inDepartmentName.Trim();
 			if (aDepartmentName.Length > 0)
 			{
-				aDepartmentName = inDepartmentName.Replace("（", "(");
+				aDepartmentName = aDepartmentName.Replace("（", "(");
 				aDepartmentName = aDepartmentName.Replace("）", ")");
 				if (CheckMethod.RegularExpression(aDepartmentName, "^\\(.*\\)$", true))
 				{

@@ -25,9 +25,7 @@ namespace lorrevia.com.BCL.DB
             string dname = inDepartmentName.Trim();
             if (string.IsNullOrEmpty(dname) == false)
             {
-                // This uses the untrimmed input, so surrounding spaces are kept and a padded name
-                // fails the parentheses check.
-                dname = inDepartmentName.Replace("（", "(");
+                dname = dname.Replace("（", "(");
                 dname = dname.Replace("）", ")");
                 if (CheckMethod.RegularExpression(dname, "^\\(.*\\)$", true) == true)
                 {

@@ -32,7 +32,7 @@ namespace lorrevia.com.Bridge.ExcelOperation
 
 			ExlRow = inExlRow;
 			// The array size comes from the sheet's used column count at the time the row's cells
-			// are first created, so later columns are out of range.
+			// are first created; a later column enlarges it on first access.
 			m_ExlCells = new ExlCell[this.ExlRow.ExlRows.WorkSheet.CellCount];
 		}
 
@@ -69,6 +69,10 @@ namespace lorrevia.com.Bridge.ExcelOperation
 			{
 				// Wrappers are created lazily and cached, so the same index always returns the
 				// same ExlCell instance.
+				if( m_ExlCells.Length <= inCol )
+				{
+					System.Array.Resize( ref m_ExlCells , inCol + 1 );
+				}
 				if( m_ExlCells[inCol] == null )
 				{
 					// Index is zero based while ClosedXML is one based; column 0 maps to Cell(1).

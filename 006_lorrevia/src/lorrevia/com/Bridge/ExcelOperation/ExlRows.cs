@@ -78,6 +78,11 @@ namespace lorrevia.com.Bridge.ExcelOperation
 		{
 			get
 			{
+				// A row past the known ones, such as the one after the last used row, is a new row.
+				if( m_ExlRows.Length <= inRow )
+				{
+					System.Array.Resize( ref m_ExlRows , inRow + 1 );
+				}
 				if( m_ExlRows[inRow] == null )
 				{
 					// Row index 0 maps to ClosedXML row 1.

@@ -104,10 +104,13 @@ namespace lorrevia.com.Bridge.ExcelOperation
 				{
 					// IO failures such as a locked file surface as UserException_Excel with the
 					// original message.
+					doRelease();
 					throw(new UserException_Excel(aException.Message));
 				}
 				catch
 				{
+					// No instance is returned to be disposed, so the opened file is closed here.
+					doRelease();
 					throw;
 				}
 				FileExists = true;

@@ -84,11 +84,15 @@ namespace lorrevia.com.LB4.Common
             // back.
             inWorkSheet[c_Cell_Enable] = inJsonSchedule.Enable.ToString().ToUpper();
             inWorkSheet[c_Cell_StartScheduleTime] = inJsonSchedule.EditStartDateTime;
-            // With no end date the end cell is not written, so it keeps whatever it held before;
-            // GetJson reads an empty end cell as no end date.
+            // With no end date the end cell is emptied; GetJson reads an empty end cell as no end
+            // date.
             if (inJsonSchedule.EndDate != null)
             {
                 inWorkSheet[c_Cell_EndScheduleTime] = inJsonSchedule.EditEndDateTime;
+            }
+            else
+            {
+                inWorkSheet[c_Cell_EndScheduleTime] = string.Empty;
             }
             inWorkSheet[c_Cell_DayOfWeek] = doSetExcelDayOfWeek(inJsonSchedule);
             inWorkSheet[c_Cell_WeekOfMonth] = doSetExcelWeekOfMonth(inJsonSchedule);
