@@ -113,9 +113,9 @@ namespace lorrevia.com.AWS.Common
         {
             var tCryptoP2 = new CryptoP2(inKey);
             var tPlainBytes = tCryptoP2.Decode(inCredentialBytes);
-            var tAccessKeyString = ConvertMethod.UTF8Byte2String(tPlainBytes); 
+            var tPlainString = ConvertMethod.UTF8Byte2String(tPlainBytes); 
 		 
-            var tBSTRX = new BSTRX(tAccessKeyString,BSTRX.StringStyle.Plain);
+            var tBSTRX = new BSTRX(tPlainString,BSTRX.StringStyle.Plain);
             outAccessKey = tBSTRX[0];
             outSecretAccessKey = tBSTRX[1]; 
         }

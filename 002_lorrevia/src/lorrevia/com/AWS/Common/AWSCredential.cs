@@ -121,26 +121,26 @@ namespace lorrevia.com.AWS.Common
         /// <param name="outSecretAccessKey"></param>
         public static void SetCredentialString(string inCredentialString, out string outAccessKey, out string outSecretAccessKey)
         {
-            byte[] _Value = ConvertMethod.Base642Byte(inCredentialString);
+            byte[] _EncodedBytes = ConvertMethod.Base642Byte(inCredentialString);
 
             CryptoP1 _CryptoP1 = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
-            byte[] _Bytes = _CryptoP1.Decode(_Value);
+            byte[] _DecodedBytes = _CryptoP1.Decode(_EncodedBytes);
 
             // Anything no longer than the 36-byte header cannot hold any credential bytes, so it
             // is rejected.
-            if (_Bytes.Length <= (32 + 4)) throw new UserException("CredentialString Decode Error(Too Short)");
+            if (_DecodedBytes.Length <= (32 + 4)) throw new UserException("CredentialString Decode Error(Too Short)");
 
             byte[] _KeyBytes = new byte[32];
             byte[] _LenBytes = new byte[4];
-            Array.Copy(_Bytes, 0, _KeyBytes, 0, 32);
-            Array.Copy(_Bytes, 32, _LenBytes, 0, 4);
+            Array.Copy(_DecodedBytes, 0, _KeyBytes, 0, 32);
+            Array.Copy(_DecodedBytes, 32, _LenBytes, 0, 4);
 
             string _Key = ConvertMethod.UTF8Byte2String(_KeyBytes);
             int _CredentialSize = ConvertMethod.BigEndianBytes2Int(_LenBytes);
             byte[] _CredentialBytes = new byte[_CredentialSize];
             // The stored length is trusted as it stands; a value larger than the remaining bytes
             // makes Array.Copy throw.
-            Array.Copy(_Bytes, (32 + 4), _CredentialBytes, 0, _CredentialSize);
+            Array.Copy(_DecodedBytes, (32 + 4), _CredentialBytes, 0, _CredentialSize);
 
             doSetCredential(_Key, _CredentialBytes, out outAccessKey, out outSecretAccessKey);
         }

@@ -108,11 +108,11 @@ namespace lorrevia.com.AWS.Common
         /// <returns></returns>
         public static string GetAWSRegionDisplayName(string inRegionSystemName)
         {
-            AWSEndpoint _Value = GetAWSEndpoint(inRegionSystemName);
+            AWSEndpoint _Endpoint = GetAWSEndpoint(inRegionSystemName);
             // An unknown region falls back to showing its system name.
-            if (_Value == null) return inRegionSystemName;
+            if (_Endpoint == null) return inRegionSystemName;
 
-            return _Value.DisplayName;
+            return _Endpoint.DisplayName;
         }
 
         /// <summary>
@@ -158,33 +158,33 @@ namespace lorrevia.com.AWS.Common
         {
             get
             {
-                CSV _Value = new CSV(4);
-                _Value[0] = DisplayName;
-                _Value[1] = SystemName;
-                _Value[2] = S3Standard.ToString();
-                _Value[3] = S3Endpoint;
+                CSV _CSV = new CSV(4);
+                _CSV[0] = DisplayName;
+                _CSV[1] = SystemName;
+                _CSV[2] = S3Standard.ToString();
+                _CSV[3] = S3Endpoint;
 
-                return _Value.Plain;
+                return _CSV.Plain;
             }
             private set
             {
-                CSV _Value = new CSV(value, CSV.StringStyle.Plain);
+                CSV _CSV = new CSV(value, CSV.StringStyle.Plain);
 
-                DisplayName = _Value[0];
-                SystemName = _Value[1];
+                DisplayName = _CSV[0];
+                SystemName = _CSV[1];
 
                 // With only two fields, the endpoint counts as S3 Standard.
-                if (_Value.Items.Length == 2)
+                if (_CSV.Items.Length == 2)
                 {
                     S3Standard = true;
                 }
                 else
                 {
                     // bool.Parse accepts only True or False, ignoring case; any other text throws.
-                    S3Standard = bool.Parse(_Value[2]);
+                    S3Standard = bool.Parse(_CSV[2]);
                 }
 
-                if (_Value.Items.Length < 4)
+                if (_CSV.Items.Length < 4)
                 {
                     // Without a fourth field, the endpoint is derived from the region, for example
                     // "eu-west-1" gives "s3-eu-west-1.amazonaws.com".
@@ -192,7 +192,7 @@ namespace lorrevia.com.AWS.Common
                 }
                 else
                 {
-                    S3Endpoint = _Value[3];
+                    S3Endpoint = _CSV[3];
                 }
             }
         }

@@ -43,12 +43,12 @@ namespace lorrevia.com.AWS.Common
 			string aKey = GUID.GetGUID();
 			byte[] aKeyBytes = ConvertMethod.String2UTF8Byte(aKey);
 			byte[] aCredentialBytes = doGetCredential(aKey, inAccessKey, inSecretAccessKey);
-			byte[] aVolume = ConvertMethod.Int2BigEndianBytes(aCredentialBytes.Length);
+			byte[] aLengthBytes = ConvertMethod.Int2BigEndianBytes(aCredentialBytes.Length);
 			// Assumes the key string encodes to at least 32 UTF-8 bytes; only the first 32 are
 			// kept.
 			byte[] aOutBytes = new byte[32 + 4 + aCredentialBytes.Length];
 			Array.Copy(aKeyBytes, 0, aOutBytes, 0, 32);
-			Array.Copy(aVolume, 0, aOutBytes, 32, 4);
+			Array.Copy(aLengthBytes, 0, aOutBytes, 32, 4);
 			Array.Copy(aCredentialBytes, 0, aOutBytes, 32 + 4, aCredentialBytes.Length);
 			CryptoP1 aCryptoP1 = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
 			return ConvertMethod.Byte2Base64(aCryptoP1.Encode(aOutBytes));
@@ -68,23 +68,23 @@ namespace lorrevia.com.AWS.Common
 		/// </summary>
 		public static void SetCredentialString(string inCredentialString, out string outAccessKey, out string outSecretAccessKey)
 		{
-			byte[] aBytes = ConvertMethod.Base642Byte(inCredentialString);
+			byte[] aEncodedBytes = ConvertMethod.Base642Byte(inCredentialString);
 			CryptoP1 aCryptoP1 = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
-			byte[] aInBytes = aCryptoP1.Decode(aBytes);
-			if (aInBytes.Length <= (32 + 4))
+			byte[] aDecodedBytes = aCryptoP1.Decode(aEncodedBytes);
+			if (aDecodedBytes.Length <= (32 + 4))
 			{
 				throw new UserException("CredentialString Decode Error(Too Short)");
 			}
-			byte[] at = new byte[32];
-			byte[] av = new byte[4];
-			Array.Copy(aInBytes, 0, at, 0, 32);
-			Array.Copy(aInBytes, 32, av, 0, 4);
-			string aKey = ConvertMethod.UTF8Byte2String(at);
-			int aVolume = ConvertMethod.BigEndianBytes2Int(av);
+			byte[] aKeyBytes = new byte[32];
+			byte[] aLengthBytes = new byte[4];
+			Array.Copy(aDecodedBytes, 0, aKeyBytes, 0, 32);
+			Array.Copy(aDecodedBytes, 32, aLengthBytes, 0, 4);
+			string aKey = ConvertMethod.UTF8Byte2String(aKeyBytes);
+			int aLength = ConvertMethod.BigEndianBytes2Int(aLengthBytes);
 			// The stored length is taken as is; a value larger than the remaining bytes makes
 			// Array.Copy throw.
-			byte[] aCredentialBytes = new byte[aVolume];
-			Array.Copy(aInBytes, 32 + 4, aCredentialBytes, 0, aVolume);
+			byte[] aCredentialBytes = new byte[aLength];
+			Array.Copy(aDecodedBytes, 32 + 4, aCredentialBytes, 0, aLength);
 			doSetCredential(aKey, aCredentialBytes, out outAccessKey, out outSecretAccessKey);
 		}
 		private static void doSetCredential(string inKey, byte[] inCredentialBytes, out string outAccessKey, out string outSecretAccessKey)

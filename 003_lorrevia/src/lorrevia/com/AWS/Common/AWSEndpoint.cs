@@ -60,11 +60,11 @@ namespace lorrevia.com.AWS.Common
 		/// </summary>
 		public static AWSEndpoint GetAWSEndpoint(string inRegionSystemName)
 		{
-			foreach (AWSEndpoint aAWSEndpoin in AWSEndpoints)
+			foreach (AWSEndpoint aAWSEndpoint in AWSEndpoints)
 			{
-				if (string.Compare(aAWSEndpoin.SystemName, inRegionSystemName, true) == 0)
+				if (string.Compare(aAWSEndpoint.SystemName, inRegionSystemName, true) == 0)
 				{
-					return aAWSEndpoin;
+					return aAWSEndpoint;
 				}
 			}
 			return null;

@@ -39,56 +39,56 @@ namespace lorrevia.com.AWS.Common
             byte[] tCredential = doGetCredential(tKey, inAccessKey, inSecretAccessKey);
             byte[] tCredentialLengthBE = ConvertMethod.Int2BigEndianBytes(tCredential.Length);
 
-            byte[] ts = new byte[32 + 4 + tCredential.Length];
-            Array.Copy(tKeyBytes, 0, ts, 0, 32);
-            Array.Copy(tCredentialLengthBE, 0, ts, 32, 4);
-            Array.Copy(tCredential, 0, ts, 36, tCredential.Length);
+            byte[] tPackedBytes = new byte[32 + 4 + tCredential.Length];
+            Array.Copy(tKeyBytes, 0, tPackedBytes, 0, 32);
+            Array.Copy(tCredentialLengthBE, 0, tPackedBytes, 32, 4);
+            Array.Copy(tCredential, 0, tPackedBytes, 36, tCredential.Length);
 
-            CryptoP1 tC = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
+            CryptoP1 tCryptoP1 = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
 
-            return ConvertMethod.Byte2Base64(tC.Encode(ts));
+            return ConvertMethod.Byte2Base64(tCryptoP1.Encode(tPackedBytes));
 
         }
 
         private static byte[] doGetCredential(string inKey, string inAccessKey, string inSecretAccessKey)
         {
-            BSTRX x = new BSTRX(2) { [0] = inAccessKey, [1] = inSecretAccessKey };
-            byte[] b = ConvertMethod.String2UTF8Byte(x.Plain);
-            CryptoP2 c = new CryptoP2(inKey);
-            return c.Encode(b);
+            BSTRX tBSTRX = new BSTRX(2) { [0] = inAccessKey, [1] = inSecretAccessKey };
+            byte[] tPlainBytes = ConvertMethod.String2UTF8Byte(tBSTRX.Plain);
+            CryptoP2 tCryptoP2 = new CryptoP2(inKey);
+            return tCryptoP2.Encode(tPlainBytes);
         }
 
         public static void SetCredentialString(string inCredentialString, out string outAccessKey, out string outSecretAccessKey)
         {
-            byte[] b = ConvertMethod.Base642Byte(inCredentialString);
-            CryptoP1 c = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
+            byte[] tEncodedBytes = ConvertMethod.Base642Byte(inCredentialString);
+            CryptoP1 tCryptoP1 = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
 
-            byte[] t = c.Decode(b);
-            if (t.Length <= 36)
+            byte[] tPackedBytes = tCryptoP1.Decode(tEncodedBytes);
+            if (tPackedBytes.Length <= 36)
             {
                 throw new UserException("CredentialString Decode Error(Too Short)");
             }
 
             byte[] tKeyBytes = new byte[32];
             byte[] tCredentialLengthBEBytes = new byte[4];
-            Array.Copy(t, 0, tKeyBytes, 0, 32);
-            Array.Copy(t, 32, tCredentialLengthBEBytes, 0, 4);
+            Array.Copy(tPackedBytes, 0, tKeyBytes, 0, 32);
+            Array.Copy(tPackedBytes, 32, tCredentialLengthBEBytes, 0, 4);
             string tKey = ConvertMethod.UTF8Byte2String(tKeyBytes);
             int tLength = ConvertMethod.BigEndianBytes2Int(tCredentialLengthBEBytes);
 
-            byte[] x = new byte[tLength];
-            Array.Copy(t, 36, x, 0, tLength);
-            doSetCredential(tKey, x, out outAccessKey, out outSecretAccessKey);
+            byte[] tCredential = new byte[tLength];
+            Array.Copy(tPackedBytes, 36, tCredential, 0, tLength);
+            doSetCredential(tKey, tCredential, out outAccessKey, out outSecretAccessKey);
 
         }
 
         private static void doSetCredential(string inKey, byte[] inCredentialBytes, out string outAccessKey, out string outSecretAccessKey)
         {
-            CryptoP2 c = new CryptoP2(inKey);
-            BSTRX x = new BSTRX(ConvertMethod.UTF8Byte2String(c.Decode(inCredentialBytes)), BSTRX.StringStyle.Plain);
+            CryptoP2 tCryptoP2 = new CryptoP2(inKey);
+            BSTRX tBSTRX = new BSTRX(ConvertMethod.UTF8Byte2String(tCryptoP2.Decode(inCredentialBytes)), BSTRX.StringStyle.Plain);
 
-            outAccessKey = x[0];
-            outSecretAccessKey = x[1];
+            outAccessKey = tBSTRX[0];
+            outSecretAccessKey = tBSTRX[1];
 
         }
 

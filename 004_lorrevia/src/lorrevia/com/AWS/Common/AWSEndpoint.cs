@@ -19,15 +19,15 @@ namespace lorrevia.com.AWS.Common
             {
                 if (s_AWSEndpoints == null)
                 {
-                    List<AWSEndpoint> w = new List<AWSEndpoint>();
+                    List<AWSEndpoint> tEndpointList = new List<AWSEndpoint>();
 
                     foreach (string tEndpoint in INIAWSEnvironments.INIInstance.Endpoints)
                     {
-                        w.Add(new AWSEndpoint(tEndpoint));
+                        tEndpointList.Add(new AWSEndpoint(tEndpoint));
                     };
-                    w.Sort(Compare);
+                    tEndpointList.Sort(Compare);
 
-                    s_AWSEndpoints = w.ToArray();
+                    s_AWSEndpoints = tEndpointList.ToArray();
                 }
                 return s_AWSEndpoints;
             }
@@ -39,17 +39,17 @@ namespace lorrevia.com.AWS.Common
             {
                 if (s_AWSEndpoints_S3Standard == null)
                 {
-                    List<AWSEndpoint> w = new List<AWSEndpoint>();
+                    List<AWSEndpoint> tEndpointList = new List<AWSEndpoint>();
 
                     foreach (string tEndpoint in INIAWSEnvironments.INIInstance.Endpoints)
                     {
-                        AWSEndpoint x = new AWSEndpoint(tEndpoint);
+                        AWSEndpoint tAWSEndpoint = new AWSEndpoint(tEndpoint);
  
-                        if (x.S3Standard) { w.Add(x); };
+                        if (tAWSEndpoint.S3Standard) { tEndpointList.Add(tAWSEndpoint); };
                     };
-                    w.Sort(Compare);
+                    tEndpointList.Sort(Compare);
 
-                    s_AWSEndpoints_S3Standard = w.ToArray();
+                    s_AWSEndpoints_S3Standard = tEndpointList.ToArray();
                 }
                 return s_AWSEndpoints_S3Standard;
 
@@ -58,11 +58,11 @@ namespace lorrevia.com.AWS.Common
 
         public static AWSEndpoint GetAWSEndpoint(string inRegionSystemName)
         {
-            foreach (AWSEndpoint x in AWSEndpoints)
+            foreach (AWSEndpoint tAWSEndpoint in AWSEndpoints)
             {
-                if (String.Compare(x.SystemName, inRegionSystemName, true) == 0)
+                if (String.Compare(tAWSEndpoint.SystemName, inRegionSystemName, true) == 0)
                 {
-                    return x;
+                    return tAWSEndpoint;
                 };
             }
 

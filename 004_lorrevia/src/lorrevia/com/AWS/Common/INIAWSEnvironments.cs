@@ -45,19 +45,19 @@ namespace lorrevia.com.AWS.Common
 
         private INIAWSEnvironments()
         {
-            INIFile c = new INIFile(AWSEnvironments.BRGEnvironments.INIFileFolderPath, "AWSEnvironments.ini", false, false);
+            INIFile tINIFile = new INIFile(AWSEnvironments.BRGEnvironments.INIFileFolderPath, "AWSEnvironments.ini", false, false);
 
-            EC2_HttpTimeoutMilliseconds = c[c_EC2_HTTPTimeoutMilliseconds].GetIntSingleValue(90000);
-            S3_HttpTimeoutMilliseconds = c[c_S3_HTTPTimeoutMilliseconds].GetIntSingleValue(90000);
-            RDS_HttpTimeoutMilliseconds = c[c_RDS_HTTPTimeoutMilliseconds].GetIntSingleValue(120000);
+            EC2_HttpTimeoutMilliseconds = tINIFile[c_EC2_HTTPTimeoutMilliseconds].GetIntSingleValue(90000);
+            S3_HttpTimeoutMilliseconds = tINIFile[c_S3_HTTPTimeoutMilliseconds].GetIntSingleValue(90000);
+            RDS_HttpTimeoutMilliseconds = tINIFile[c_RDS_HTTPTimeoutMilliseconds].GetIntSingleValue(120000);
 
-            EC2InstanceMetaData_FQDN = c[c_EC2InstanceMetaData_FQDN].GetStringSingleValue("169.254.169.254");
-            EC2InstanceMetaData_Port= c[c_EC2InstanceMetaData_Port].GetIntSingleValue(80);
-            EC2InstanceMetaData_SecurityCredentials_URI = c[c_EC2InstanceMetaData_SecurityCredentials_URI].GetStringSingleValue("/latest/meta-data/iam/security-credentials/");
-            EC2InstanceMetaData_SecurityCredentials_CycleSeconds = c[c_EC2InstanceMetaData_SecurityCredentials_CycleSeconds].GetIntSingleValue(150);
-            EC2InstanceMetaData_HTTPTimeoutMilliseconds = c[c_EC2InstanceMetaData_HTTPTimeoutMilliseconds].GetIntSingleValue(90000);
+            EC2InstanceMetaData_FQDN = tINIFile[c_EC2InstanceMetaData_FQDN].GetStringSingleValue("169.254.169.254");
+            EC2InstanceMetaData_Port= tINIFile[c_EC2InstanceMetaData_Port].GetIntSingleValue(80);
+            EC2InstanceMetaData_SecurityCredentials_URI = tINIFile[c_EC2InstanceMetaData_SecurityCredentials_URI].GetStringSingleValue("/latest/meta-data/iam/security-credentials/");
+            EC2InstanceMetaData_SecurityCredentials_CycleSeconds = tINIFile[c_EC2InstanceMetaData_SecurityCredentials_CycleSeconds].GetIntSingleValue(150);
+            EC2InstanceMetaData_HTTPTimeoutMilliseconds = tINIFile[c_EC2InstanceMetaData_HTTPTimeoutMilliseconds].GetIntSingleValue(90000);
 
-            Endpoints = c[c_Endpoints].Params;
+            Endpoints = tINIFile[c_Endpoints].Params;
             if (Endpoints.Length == 0) { Endpoints = doGetDefaultEndpoints(); };
         }
         private string[] doGetDefaultEndpoints()

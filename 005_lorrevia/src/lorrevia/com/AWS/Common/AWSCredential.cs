@@ -28,13 +28,13 @@ namespace lorrevia.com.AWS.Common
             }
             private set
             {
-                string accessKey1;
-                string secretAccessKey1;
+                string accessKey;
+                string secretAccessKey;
 
-                SetCredentialString( value, out accessKey1, out secretAccessKey1 );
+                SetCredentialString( value, out accessKey, out secretAccessKey );
 
-                AccessKey = accessKey1;
-                SecretAccessKey = secretAccessKey1;
+                AccessKey = accessKey;
+                SecretAccessKey = secretAccessKey;
             }
         }
 
@@ -46,21 +46,21 @@ namespace lorrevia.com.AWS.Common
         {
             string key = GUID.GetGUID();
 
-            byte[] buffKey = ConvertMethod.String2UTF8Byte( key );
-            byte[] buffData = doGetCredential( key, inAccessKey, inSecretAccessKey );
+            byte[] keyBytes = ConvertMethod.String2UTF8Byte( key );
+            byte[] credentialBytes = doGetCredential( key, inAccessKey, inSecretAccessKey );
 
-            byte[] buffDataLength = ConvertMethod.Int2BigEndianBytes( buffData.Length );
+            byte[] credentialLengthBytes = ConvertMethod.Int2BigEndianBytes( credentialBytes.Length );
 
-            byte[] buff = new byte[36 + buffData.Length];
+            byte[] packedBytes = new byte[36 + credentialBytes.Length];
             // Only the first 32 bytes of the key string are copied, so the key must encode to at
             // least 32 UTF-8 bytes.
-            Array.Copy( buffKey, 0, buff, 0, 32 );
-            Array.Copy( buffDataLength, 0, buff, 32, 4 );
-            Array.Copy( buffData, 0, buff, 36, buffData.Length );
+            Array.Copy( keyBytes, 0, packedBytes, 0, 32 );
+            Array.Copy( credentialLengthBytes, 0, packedBytes, 32, 4 );
+            Array.Copy( credentialBytes, 0, packedBytes, 36, credentialBytes.Length );
 
             var cryptoP = new CryptoP1( c_EncodeKey, c_EncodeKey, true );
 
-            return ConvertMethod.Byte2Base64( cryptoP.Encode( buff ) );
+            return ConvertMethod.Byte2Base64( cryptoP.Encode( packedBytes ) );
         }
 
         /// <summary>
@@ -73,11 +73,11 @@ namespace lorrevia.com.AWS.Common
             bstr[0] = inAccessKey;
             bstr[1] = inSecretAccessKey;
 
-            byte[] buff = ConvertMethod.String2UTF8Byte( bstr.Plain );
+            byte[] plainBytes = ConvertMethod.String2UTF8Byte( bstr.Plain );
 
             var cryptoP = new CryptoP2( inKey );
 
-            return cryptoP.Encode( buff );
+            return cryptoP.Encode( plainBytes );
         }
 
         /// <summary>
@@ -86,32 +86,32 @@ namespace lorrevia.com.AWS.Common
         /// </summary>
         public static void SetCredentialString( string inCredentialString, out string outAccessKey, out string outSecretAccessKey )
         {
-            byte[] buff = ConvertMethod.Base642Byte( inCredentialString );
+            byte[] encodedBytes = ConvertMethod.Base642Byte( inCredentialString );
 
             var cryptoP = new CryptoP1( c_EncodeKey, c_EncodeKey, true );
 
-            byte[] buffWork = cryptoP.Decode( buff );
+            byte[] packedBytes = cryptoP.Decode( encodedBytes );
 
             // The buffer must be longer than the 36-byte header. A length of exactly 36 would
             // carry no data.
-            if ( buffWork.Length <= 36 )
+            if ( packedBytes.Length <= 36 )
             {
                 throw new UserException( "CredentialString Decode Error(Too Short)" );
             }
 
-            var buffKey = new byte[32];
-            var buffDataLength = new byte[4];
-            Array.Copy( buffWork, 0, buffKey, 0, 32 );
-            Array.Copy( buffWork, 32, buffDataLength, 0, 4 );
+            var keyBytes = new byte[32];
+            var credentialLengthBytes = new byte[4];
+            Array.Copy( packedBytes, 0, keyBytes, 0, 32 );
+            Array.Copy( packedBytes, 32, credentialLengthBytes, 0, 4 );
 
-            string key = ConvertMethod.UTF8Byte2String( buffKey );
-            int dataLength = ConvertMethod.BigEndianBytes2Int( buffDataLength );
+            string key = ConvertMethod.UTF8Byte2String( keyBytes );
+            int credentialLength = ConvertMethod.BigEndianBytes2Int( credentialLengthBytes );
 
-            var buffData = new byte[dataLength];
+            var credentialBytes = new byte[credentialLength];
             // A stored length larger than the bytes that remain makes Array.Copy throw.
-            Array.Copy( buffWork, 36, buffData, 0, dataLength );
+            Array.Copy( packedBytes, 36, credentialBytes, 0, credentialLength );
 
-            doSetCredential( key, buffData, out outAccessKey, out outSecretAccessKey );
+            doSetCredential( key, credentialBytes, out outAccessKey, out outSecretAccessKey );
         }
         private static void doSetCredential( string inKey, byte[] inCredentialBytes, out string outAccessKey, out string outSecretAccessKey )
         {

@@ -60,23 +60,23 @@ namespace lorrevia.com.AWS.Common
         {
             // Layout before the outer encode: 32 bytes of GUID text, a 4-byte big-endian payload
             // length, then the payload. A 40-byte payload gives 76 bytes.
-            string k1str = GUID.GetGUID();
-            byte[] k1 = ConvertMethod.String2UTF8Byte(k1str);
+            string key = GUID.GetGUID();
+            byte[] keyBytes = ConvertMethod.String2UTF8Byte(key);
 
-            byte[] credential = doGetCredential(k1str, inAccessKey, inSecretAccessKey);
+            byte[] credential = doGetCredential(key, inAccessKey, inSecretAccessKey);
 
-            byte[] k2 = ConvertMethod.Int2BigEndianBytes(credential.Length);
+            byte[] lengthBytes = ConvertMethod.Int2BigEndianBytes(credential.Length);
 
-            byte[] basebytes = new byte[36 + credential.Length];
+            byte[] packedBytes = new byte[36 + credential.Length];
             // Only the first 32 bytes of the GUID text are copied, so the GUID string must be at
             // least 32 UTF-8 bytes.
-            Array.Copy(k1, 0, basebytes, 0, 32);
-            Array.Copy(k2, 0, basebytes, 32, 4);
-            Array.Copy(credential, 0, basebytes, 36, credential.Length);
+            Array.Copy(keyBytes, 0, packedBytes, 0, 32);
+            Array.Copy(lengthBytes, 0, packedBytes, 32, 4);
+            Array.Copy(credential, 0, packedBytes, 36, credential.Length);
 
             // The same fixed key must be used in SetCredentialString, or decoding fails.
-            CryptoP1 c = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
-            return ConvertMethod.Byte2Base64(c.Encode(basebytes));
+            CryptoP1 cryptoP1 = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
+            return ConvertMethod.Byte2Base64(cryptoP1.Encode(packedBytes));
         }
         /// <summary>
         /// The inner payload is encrypted with the per-call GUID string as its key, which is the
@@ -84,50 +84,50 @@ namespace lorrevia.com.AWS.Common
         /// </summary>
         private static byte[] doGetCredential(string inKey, string inAccessKey, string inSecretAccessKey)
         {
-            BSTRX s = new BSTRX(2);
-            s[0] = inAccessKey;
-            s[1] = inSecretAccessKey;
-            byte[] plain = ConvertMethod.String2UTF8Byte(s.Plain);
-            CryptoP2 c = new CryptoP2(inKey);
-            return c.Encode(plain);
+            BSTRX bstrx = new BSTRX(2);
+            bstrx[0] = inAccessKey;
+            bstrx[1] = inSecretAccessKey;
+            byte[] plain = ConvertMethod.String2UTF8Byte(bstrx.Plain);
+            CryptoP2 cryptoP2 = new CryptoP2(inKey);
+            return cryptoP2.Encode(plain);
         }
 
 
         //CredentialStringのセット
         public static void SetCredentialString(string inCredentialString, out string outAccessKey, out string outSecretAccessKey)
         {
-            byte[] basebytes = ConvertMethod.Base642Byte(inCredentialString);
-            CryptoP1 c = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
-            byte[] plain = c.Decode(basebytes);
+            byte[] encodedBytes = ConvertMethod.Base642Byte(inCredentialString);
+            CryptoP1 cryptoP1 = new CryptoP1(c_EncodeKey, c_EncodeKey, true);
+            byte[] packedBytes = cryptoP1.Decode(encodedBytes);
             // At least one payload byte is required after the 36-byte header.
-            if (plain.Length <= 36)
+            if (packedBytes.Length <= 36)
             {
                 throw new UserException("CredentialString Decode Error(Too Short)");
             }
 
-            byte[] k1 = new byte[32];
-            byte[] k2 = new byte[4];
+            byte[] keyBytes = new byte[32];
+            byte[] lengthBytes = new byte[4];
 
-            Array.Copy(plain, 0, k1, 0, 32);
-            Array.Copy(plain, 32, k2, 0, 4);
-            string k1str = ConvertMethod.UTF8Byte2String(k1);
+            Array.Copy(packedBytes, 0, keyBytes, 0, 32);
+            Array.Copy(packedBytes, 32, lengthBytes, 0, 4);
+            string key = ConvertMethod.UTF8Byte2String(keyBytes);
             // The length prefix is not checked against the remaining bytes; a value larger than
             // the rest makes Array.Copy throw.
-            int k2int = ConvertMethod.BigEndianBytes2Int(k2);
+            int length = ConvertMethod.BigEndianBytes2Int(lengthBytes);
 
-            byte[] credential = new byte[k2int];
-            Array.Copy(plain, 36, credential, 0, k2int);
+            byte[] credential = new byte[length];
+            Array.Copy(packedBytes, 36, credential, 0, length);
 
-            doSetCredential(k1str, credential, out outAccessKey, out outSecretAccessKey);
+            doSetCredential(key, credential, out outAccessKey, out outSecretAccessKey);
         }
         private static void doSetCredential(string inKey, byte[] inCredentialBytes, out string outAccessKey, out string outSecretAccessKey)
         {
-            CryptoP2 c = new CryptoP2(inKey);
-            byte[] plain = c.Decode(inCredentialBytes);
+            CryptoP2 cryptoP2 = new CryptoP2(inKey);
+            byte[] plain = cryptoP2.Decode(inCredentialBytes);
             // Item order must match doGetCredential: access key first, then secret key.
-            BSTRX s = new BSTRX(ConvertMethod.UTF8Byte2String(plain), BSTRX.StringStyle.Plain);
-            outAccessKey = s[0];
-            outSecretAccessKey = s[1];
+            BSTRX bstrx = new BSTRX(ConvertMethod.UTF8Byte2String(plain), BSTRX.StringStyle.Plain);
+            outAccessKey = bstrx[0];
+            outSecretAccessKey = bstrx[1];
         }
 
 

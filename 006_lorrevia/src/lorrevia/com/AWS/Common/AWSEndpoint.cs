@@ -28,9 +28,9 @@ namespace lorrevia.com.AWS.Common
                 if (s_AWSEndpoints == null)
                 {
                     List<AWSEndpoint> list = new List<AWSEndpoint>();
-                    foreach (string s in INIAWSEnvironments.INIInstance.Endpoints)
+                    foreach (string endpointString in INIAWSEnvironments.INIInstance.Endpoints)
                     {
-                        list.Add(new AWSEndpoint(s));
+                        list.Add(new AWSEndpoint(endpointString));
                     }
                     list.Sort(Compare);
 
@@ -50,12 +50,12 @@ namespace lorrevia.com.AWS.Common
                 if (s_AWSEndpoints_S3Standard == null)
                 {
                     List<AWSEndpoint> list = new List<AWSEndpoint>();
-                    foreach (string s in INIAWSEnvironments.INIInstance.Endpoints)
+                    foreach (string endpointString in INIAWSEnvironments.INIInstance.Endpoints)
                     {
-                        AWSEndpoint e = new AWSEndpoint(s);
-                        if (e.S3Standard)
+                        AWSEndpoint endpoint = new AWSEndpoint(endpointString);
+                        if (endpoint.S3Standard)
                         {
-                            list.Add(e);
+                            list.Add(endpoint);
                         }
                     }
                     list.Sort(Compare);
@@ -86,13 +86,13 @@ namespace lorrevia.com.AWS.Common
         /// </summary>
         public static string GetAWSRegionDisplayName(string inRegionSystemName)
         {
-            AWSEndpoint e = GetAWSEndpoint(inRegionSystemName);
-            if (e == null)
+            AWSEndpoint endpoint = GetAWSEndpoint(inRegionSystemName);
+            if (endpoint == null)
             {
                 return inRegionSystemName;
             }
 
-            return e.DisplayName;
+            return endpoint.DisplayName;
         }
 
 
@@ -118,13 +118,13 @@ namespace lorrevia.com.AWS.Common
         {
             get
             {
-                CSV c = new CSV(4);
-                c[0] = DisplayName;
-                c[1] = SystemName;
-                c[2] = S3Standard.ToString();
-                c[3] = S3Endpoint;
+                CSV csv = new CSV(4);
+                csv[0] = DisplayName;
+                csv[1] = SystemName;
+                csv[2] = S3Standard.ToString();
+                csv[3] = S3Endpoint;
 
-                return c.Plain;
+                return csv.Plain;
             }
             // With 2 columns S3Standard defaults to true; with fewer than 4 the S3 host is built
             // from the system name, e.g. "us-west-1" gives "s3-us-west-1.amazonaws.com". A third
@@ -132,26 +132,26 @@ namespace lorrevia.com.AWS.Common
             private set
             {
                 //3列にも対応しておく
-                CSV c = new CSV(value, CSV.StringStyle.Plain);
-                this.DisplayName = c[0];
-                this.SystemName = c[1];
+                CSV csv = new CSV(value, CSV.StringStyle.Plain);
+                this.DisplayName = csv[0];
+                this.SystemName = csv[1];
 
-                if (c.Items.Length == 2)
+                if (csv.Items.Length == 2)
                 {
                     S3Standard = true;
                 }
                 else
                 {
-                    S3Standard = bool.Parse(c[2]);
+                    S3Standard = bool.Parse(csv[2]);
                 }
 
-                if (c.Items.Length < 4)
+                if (csv.Items.Length < 4)
                 {
                     this.S3Endpoint = "s3-" + SystemName + ".amazonaws.com";
                 }
                 else
                 {
-                    this.S3Endpoint = c[3];
+                    this.S3Endpoint = csv[3];
                 }
             }
         }
