@@ -67,10 +67,10 @@ namespace LB4CreateInstance
                 // can tell them apart.
                 Environment.ExitCode = 8;
             }
-            catch (Exception exx)
+            catch (Exception ex)
             {
                 Console.WriteLine();
-                ConsoleCommon.WriteLine(UserException.GetExceptionMessage(exx), ConsoleColor.Red);
+                ConsoleCommon.WriteLine(UserException.GetExceptionMessage(ex), ConsoleColor.Red);
 
                 Environment.ExitCode = 12;
             }

@@ -17,13 +17,13 @@ namespace LB4ScheduleExport
 		}
 		public void Run()
 		{
-			DataMember[] asDataMembers = DataMember.GetDataMembers(MyArguments);
+			DataMember[] aDataMembers = DataMember.GetDataMembers(MyArguments);
 
 			// The workbook is disposed even if a row edit or the save throws, so the template
 			// resources are always released.
 			using (ScheduleWorkBook aScheduleWorkBook = new ScheduleWorkBook(MyArguments.JsonOwner))
 			{
-				foreach (DataMember aDataMember in asDataMembers)
+				foreach (DataMember aDataMember in aDataMembers)
 				{
 					aScheduleWorkBook.EditLine(aDataMember);
 				}

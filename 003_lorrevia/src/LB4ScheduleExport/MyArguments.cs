@@ -33,9 +33,9 @@ namespace LB4ScheduleExport
 		}
 		private string doGetDefaultFilePath()
 		{
-			string s = "ScheduleExport_" + OwnerCD + "_" + UTCDateTime.NowDateTime.SaveLocalDateTime + c_OutputFileExtension;
+			string aFileName = "ScheduleExport_" + OwnerCD + "_" + UTCDateTime.NowDateTime.SaveLocalDateTime + c_OutputFileExtension;
 
-			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop),s);
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop),aFileName);
 		}
 		protected override void AddArguments(Dictionary<string, string> inArgumentDictionary)
 		{

@@ -97,10 +97,10 @@ namespace lorrevia.com.BCL.DB
 			{
 				while (aTextReader.Read())
 				{
-					string aData = aTextReader.Line.Trim();
-					if (CheckSql(aData))
+					string aLine = aTextReader.Line.Trim();
+					if (CheckSql(aLine))
 					{
-						aSQL.Append(string.Format(aData, inDBName, inDBPath, inDBSize, inLogPath, inLogSize, inUserName, inPassword) + Environment.NewLine);
+						aSQL.Append(string.Format(aLine, inDBName, inDBPath, inDBSize, inLogPath, inLogSize, inUserName, inPassword) + Environment.NewLine);
 					}
 				}
 			}

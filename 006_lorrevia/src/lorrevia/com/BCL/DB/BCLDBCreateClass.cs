@@ -34,9 +34,9 @@ namespace lorrevia.com.BCL.DB
             string dbpath = Path.Combine(inFolderPath, INIBCLDB.DBName + ".mdf");
             string logpath = Path.Combine(inFolderPath, INIBCLDB.DBName + "_log.ldf");
             
-            StringBuilder sb1 = GetSQL("lorrevia.com.BCL.DB.CreateDB.sql", INIBCLDB.DBName, dbpath, s_DBSizeMB.ToString(), logpath, s_DBLogSizeMB.ToString(), INIBCLDB.DBUser, INIBCLDB.DBPassword);
-            StringBuilder sb2 = GetSQL("lorrevia.com.BCL.DB.CreateUser.sql", INIBCLDB.DBName, dbpath, s_DBSizeMB.ToString(), logpath, s_DBLogSizeMB.ToString(), INIBCLDB.DBUser, INIBCLDB.DBPassword);
-            StringBuilder sb3 = GetSQL("lorrevia.com.BCL.DB.CreateTBL.sql", INIBCLDB.DBName, dbpath, s_DBSizeMB.ToString(), logpath, s_DBLogSizeMB.ToString(), INIBCLDB.DBUser, INIBCLDB.DBPassword);
+            StringBuilder dbsql = GetSQL("lorrevia.com.BCL.DB.CreateDB.sql", INIBCLDB.DBName, dbpath, s_DBSizeMB.ToString(), logpath, s_DBLogSizeMB.ToString(), INIBCLDB.DBUser, INIBCLDB.DBPassword);
+            StringBuilder usersql = GetSQL("lorrevia.com.BCL.DB.CreateUser.sql", INIBCLDB.DBName, dbpath, s_DBSizeMB.ToString(), logpath, s_DBLogSizeMB.ToString(), INIBCLDB.DBUser, INIBCLDB.DBPassword);
+            StringBuilder tblsql = GetSQL("lorrevia.com.BCL.DB.CreateTBL.sql", INIBCLDB.DBName, dbpath, s_DBSizeMB.ToString(), logpath, s_DBLogSizeMB.ToString(), INIBCLDB.DBUser, INIBCLDB.DBPassword);
 
             INICommonDB ini = new INICommonDB();
             using (SqlConnection cn = new SqlConnection(ini.GetDBCreateConnectString("BCLDBCreateClass", INIBCLDB.DBFQDN, INIBCLDB.DBPort)))
@@ -45,9 +45,9 @@ namespace lorrevia.com.BCL.DB
                 // one before.
                 cn.Open();
 
-                new SqlCommand(sb1.ToString(), cn).ExecuteNonQuery();
-                new SqlCommand(sb2.ToString(), cn).ExecuteNonQuery();
-                new SqlCommand(sb3.ToString(), cn).ExecuteNonQuery();
+                new SqlCommand(dbsql.ToString(), cn).ExecuteNonQuery();
+                new SqlCommand(usersql.ToString(), cn).ExecuteNonQuery();
+                new SqlCommand(tblsql.ToString(), cn).ExecuteNonQuery();
             }
         }
         /// <summary>
@@ -63,8 +63,8 @@ namespace lorrevia.com.BCL.DB
                 {
                     // The separator is matched only after trimming, so an indented "GO" line is
                     // dropped too.
-                    string s = tr.Line.Trim();
-                    if(CheckSql(s) == true)
+                    string line = tr.Line.Trim();
+                    if(CheckSql(line) == true)
                     {
                         //{0}=DBName
                         //{1}=DBPath
@@ -73,7 +73,7 @@ namespace lorrevia.com.BCL.DB
                         //{4}=LogSize
                         //{5}=UserName
                         //{6}=Password
-                        sb.Append(string.Format(s, inDBName, inDBPath, inDBSize, inLogPath, inLogSize, inUserName, inPassword) + Environment.NewLine);
+                        sb.Append(string.Format(line, inDBName, inDBPath, inDBSize, inLogPath, inLogSize, inUserName, inPassword) + Environment.NewLine);
                     }
                 }
             }

@@ -27,22 +27,22 @@ namespace lorrevia.com.BCL.DB
         {
             get
             {
-                BSTRX s = new BSTRX(4);
-                s[0] = this.DepartmentName;
-                s[1] = this.DestinationNumber;
-                s[2] = this.CostCenterNumber;
-                s[3] = this.Disable.ToString();
-                return s.Plain;
+                BSTRX bstrx = new BSTRX(4);
+                bstrx[0] = this.DepartmentName;
+                bstrx[1] = this.DestinationNumber;
+                bstrx[2] = this.CostCenterNumber;
+                bstrx[3] = this.Disable.ToString();
+                return bstrx.Plain;
             }
             private set
             {
                 // The stored item order is department, destination, cost center, disable flag; the
                 // fourth item must parse as a bool.
-                BSTRX s = new BSTRX(value, BSTRX.StringStyle.Plain);
-                DepartmentName = s[0];
-                DestinationNumber = s[1];
-                CostCenterNumber = s[2];
-                Disable = bool.Parse(s[3]);
+                BSTRX bstrx = new BSTRX(value, BSTRX.StringStyle.Plain);
+                DepartmentName = bstrx[0];
+                DestinationNumber = bstrx[1];
+                CostCenterNumber = bstrx[2];
+                Disable = bool.Parse(bstrx[3]);
             }
         }
 

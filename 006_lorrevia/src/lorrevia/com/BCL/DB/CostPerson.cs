@@ -60,19 +60,19 @@ namespace lorrevia.com.BCL.DB
         {
             get
             {
-                BSTRX s = new BSTRX(3);
-                s[0] = this.DepartmentName;
-                s[1] = this.PersonName;
-                s[2] = this.MailAddr;
-                return s.Plain;
+                BSTRX bstrx = new BSTRX(3);
+                bstrx[0] = this.DepartmentName;
+                bstrx[1] = this.PersonName;
+                bstrx[2] = this.MailAddr;
+                return bstrx.Plain;
             }
             private set
             {
                 // The stored item order is department, person, mail address.
-                BSTRX s = new BSTRX(value, BSTRX.StringStyle.Plain);
-                DepartmentName = s[0];
-                PersonName = s[1];
-                MailAddr = s[2];
+                BSTRX bstrx = new BSTRX(value, BSTRX.StringStyle.Plain);
+                DepartmentName = bstrx[0];
+                PersonName = bstrx[1];
+                MailAddr = bstrx[2];
             }
         }
         /// <summary>
