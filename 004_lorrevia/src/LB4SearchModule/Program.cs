@@ -45,13 +45,13 @@ namespace LB4SearchModule
             }
             else
             {
-                if (!EnumMethod.TryParse<JsonModuleTypeCode>(tModuleType, true, out JsonModuleTypeCode jmt))
+                if (!EnumMethod.TryParse<JsonModuleTypeCode>(tModuleType, true, out JsonModuleTypeCode tModuleTypeCode))
                 {
                     throw new EXEArgumentsErrorException("Invalid -mt");
                 }
                 else
                 {
-                    ModuleType = jmt;
+                    ModuleType = tModuleTypeCode;
                 };
             };
 

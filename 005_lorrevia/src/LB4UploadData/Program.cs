@@ -94,9 +94,7 @@ namespace LB4UploadData
         {
             if ( string.IsNullOrEmpty( s_MyArguments.StepInstanceID ) )
             {
-                var jsonDataTransport = doGetDataTransport();
-
-                s_MyArguments.StepInstanceID = jsonDataTransport.StepInstanceID;
+                s_MyArguments.StepInstanceID = doGetDataTransport().StepInstanceID;
             }
 
             // The method-group overload taking a UCSRestClient is the one passed here, not this
@@ -124,14 +122,14 @@ namespace LB4UploadData
 
             // This needs s_JsonStepInstance to be set, because the task URI is built from its
             // TaskInstanceID.
-            UCSResultInfo ucsResultInfo2 = s_MyArguments.LB4APIControl.CallAPI_RetryControl( doGetTaskInstance );
+            UCSResultInfo taskResultInfo = s_MyArguments.LB4APIControl.CallAPI_RetryControl( doGetTaskInstance );
 
-            if ( ucsResultInfo2.HttpStatus == System.Net.HttpStatusCode.BadRequest )
+            if ( taskResultInfo.HttpStatus == System.Net.HttpStatusCode.BadRequest )
             {
-                throw ucsResultInfo2.UCSBadRequestException_Simple;
+                throw taskResultInfo.UCSBadRequestException_Simple;
             }
 
-            var jsonTaskInstance = JsonTaskInstance.GetObject( ucsResultInfo2.Content );
+            var jsonTaskInstance = JsonTaskInstance.GetObject( taskResultInfo.Content );
 
             if ( jsonTaskInstance.TaskStatus != JsonTaskStatusCode.Abort && jsonTaskInstance.TaskStatus != JsonTaskStatusCode.Cancel )
             {
@@ -192,9 +190,7 @@ namespace LB4UploadData
                 throw ucsResultInfo.UCSBadRequestException_Simple;
             }
 
-            var jsonDataUploadStart_Result = JsonDataUploadStart_Result.GetObject( ucsResultInfo.Content );
-
-            return jsonDataUploadStart_Result.DataTransportID;
+            return JsonDataUploadStart_Result.GetObject( ucsResultInfo.Content ).DataTransportID;
         }
         /// <summary>
         /// The step ID is taken from the fetched instance rather than the argument, so it matches

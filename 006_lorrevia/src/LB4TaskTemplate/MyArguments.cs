@@ -21,9 +21,9 @@ namespace LB4TaskTemplate
 
         public MyArguments()
         {
-            Dictionary<string, string> h = new Dictionary<string, string>();
-            h.Add(c_OutputFilePath, string.Empty);
-            this.EXEArguments = new EXEArguments(h);
+            Dictionary<string, string> tArgumentDictionary = new Dictionary<string, string>();
+            tArgumentDictionary.Add(c_OutputFilePath, string.Empty);
+            this.EXEArguments = new EXEArguments(tArgumentDictionary);
 
             // An omitted "-of" falls back to the desktop path below with a ".xlsx" extension; an
             // existing file is handled in Reply mode.

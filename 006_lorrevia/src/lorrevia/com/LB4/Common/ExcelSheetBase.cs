@@ -123,11 +123,11 @@ namespace lorrevia.com.LB4.Common
                 throw resultInfo.BRGRestException;
             }
 
-            foreach (JsonAWSCertificate outJsonAWSCertificate in JsonAWSCertificates.GetObject(resultInfo.Content).AWSCertificates)
+            foreach (JsonAWSCertificate jsonAWSCertificate in JsonAWSCertificates.GetObject(resultInfo.Content).AWSCertificates)
             {
-                if (outJsonAWSCertificate.CertificateName == inCertificateName)
+                if (jsonAWSCertificate.CertificateName == inCertificateName)
                 {
-                    return GetAWSCertificateFromID(outJsonAWSCertificate.CertificateID, inPassword);
+                    return GetAWSCertificateFromID(jsonAWSCertificate.CertificateID, inPassword);
                 }
             }
 
@@ -190,11 +190,11 @@ namespace lorrevia.com.LB4.Common
                 throw resultInfo.BRGRestException;
             }
 
-            foreach (JsonAzureCertificate outJsonAzureCertificate in JsonAzureCertificates.GetObject(resultInfo.Content).AzureCertificates)
+            foreach (JsonAzureCertificate jsonAzureCertificate in JsonAzureCertificates.GetObject(resultInfo.Content).AzureCertificates)
             {
-                if (outJsonAzureCertificate.DisplayName == inDisplayName)
+                if (jsonAzureCertificate.DisplayName == inDisplayName)
                 {
-                    return GetAzureCertificateFromID(outJsonAzureCertificate.CertificateID, inPassword);
+                    return GetAzureCertificateFromID(jsonAzureCertificate.CertificateID, inPassword);
                 }
             }
 

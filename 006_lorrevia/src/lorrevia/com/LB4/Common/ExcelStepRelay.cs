@@ -38,10 +38,10 @@ namespace lorrevia.com.LB4.Common
         public void SetExcel(WorkSheet inWorkSheet, JsonStep inJsonStep)
         {
             Int32 cell_Number = c_Cell_PreviousStep_Min;
-            foreach (JsonStep_RelayInfo inPreviousStep in inJsonStep.PreviousSteps)
+            foreach (JsonStep_RelayInfo previousStep in inJsonStep.PreviousSteps)
             {
-                inWorkSheet[String.Format(c_Cell_PreviousStepCD, cell_Number.ToString())] = inPreviousStep.StepCD;
-                inWorkSheet[String.Format(c_Cell_PreviousSelectReturnCD, cell_Number.ToString())] = inPreviousStep.SelectReturnCDsString;
+                inWorkSheet[String.Format(c_Cell_PreviousStepCD, cell_Number.ToString())] = previousStep.StepCD;
+                inWorkSheet[String.Format(c_Cell_PreviousSelectReturnCD, cell_Number.ToString())] = previousStep.SelectReturnCDsString;
                 cell_Number++;
             }
         }
@@ -57,14 +57,14 @@ namespace lorrevia.com.LB4.Common
 
             List<JsonStepRelay_Insert> json_List = new List<JsonStepRelay_Insert>();
 
-            for (int tmp_Cell_Number = c_Cell_PreviousStep_Min; tmp_Cell_Number < c_Cell_PreviousStep_Max; tmp_Cell_Number++)
+            for (int cell_Number = c_Cell_PreviousStep_Min; cell_Number < c_Cell_PreviousStep_Max; cell_Number++)
             {
-                String cell_StepCD = String.Format(c_Cell_PreviousStepCD, tmp_Cell_Number.ToString());
+                String cell_StepCD = String.Format(c_Cell_PreviousStepCD, cell_Number.ToString());
                 // Returns null for an empty cell and throws for any other invalid code, so an
                 // empty row is skipped rather than failing.
                 String stepCD = doGetJsonStepCD(inWorkSheet, cell_StepCD);
 
-                String cell_SelectReturnCD = String.Format(c_Cell_PreviousSelectReturnCD, tmp_Cell_Number.ToString());
+                String cell_SelectReturnCD = String.Format(c_Cell_PreviousSelectReturnCD, cell_Number.ToString());
                 Int32[] selectReturnCD = doGetJsonSelectReturnCD(inWorkSheet, cell_SelectReturnCD);
 
                 // An empty step code with no return codes marks an unused row. Return codes
@@ -78,13 +78,13 @@ namespace lorrevia.com.LB4.Common
                 }
                 else
                 {
-                    JsonStepRelay_Insert new_Json = new JsonStepRelay_Insert();
+                    JsonStepRelay_Insert jsonStepRelay = new JsonStepRelay_Insert();
                     // Both keys use the "cd@" prefix so the REST side looks the steps up by code
                     // rather than by internal ID.
-                    new_Json.PreviousStepKey = "cd@" + stepCD;
-                    new_Json.SelectReturnCDs = selectReturnCD;
-                    new_Json.NextStepKey = "cd@" + nextStepCD;
-                    json_List.Add(new_Json);
+                    jsonStepRelay.PreviousStepKey = "cd@" + stepCD;
+                    jsonStepRelay.SelectReturnCDs = selectReturnCD;
+                    jsonStepRelay.NextStepKey = "cd@" + nextStepCD;
+                    json_List.Add(jsonStepRelay);
                 }
             }
 
@@ -108,16 +108,16 @@ namespace lorrevia.com.LB4.Common
 
         private Int32[] doGetJsonSelectReturnCD(WorkSheet inWorkSheet, String inCellSelectReturnCD)
         {
-            String inString;
-            Int32[] inInt32s;
+            String selectReturnCDsText;
+            Int32[] selectReturnCDs;
             // Parses a comma-separated list into integers. An empty cell has to yield an empty
             // array with OK, otherwise every unused row would throw.
-            var checkResult = Code_LB4ReturnCDs.Check(inWorkSheet[inCellSelectReturnCD], ',', out inString, out inInt32s);
+            var checkResult = Code_LB4ReturnCDs.Check(inWorkSheet[inCellSelectReturnCD], ',', out selectReturnCDsText, out selectReturnCDs);
             if (checkResult != Code_LB4ReturnCDs.CheckResultCode.OK)
             {
                 throw new ExcelErrorException("Select Return CD(" + inCellSelectReturnCD + ")", checkResult.ToString(), inWorkSheet.SheetName);
             }
-            return inInt32s;
+            return selectReturnCDs;
         }
 
         #endregion

@@ -66,9 +66,9 @@ namespace lorrevia.com.LB4.Common
             return true;
         }
 
-        public static void SetExportTime(WorkSheet inWorkSheet, String inVersionString)
+        public static void SetExportTime(WorkSheet inWorkSheet, String inExportTime)
         {
-            inWorkSheet[c_Cell_ExportTime] = inVersionString;
+            inWorkSheet[c_Cell_ExportTime] = inExportTime;
         }
 
         public void SetExcel(WorkSheet inWorkSheet, JsonTask inJsonTask)
@@ -127,7 +127,7 @@ namespace lorrevia.com.LB4.Common
             json.TaskName = doGetJsonTaskName(inWorkSheet);
             json.Enable = doGetJsonEnable(inWorkSheet);
             json.SameTaskControl = doGetJsonSameTaskControl(inWorkSheet);
-            json.PauseSettingTimeMinutes = doGetJsonPauseContition(inWorkSheet);
+            json.PauseSettingTimeMinutes = doGetJsonPauseCondition(inWorkSheet);
             json.TaskBillingType = doGetJsonTaskBillingType(inWorkSheet);
             json.TaskDescription = doGetJsonRemarks(inWorkSheet);
             json.EnvironmentVariables = doGetJsonEnvironmentVariables(inWorkSheet);
@@ -140,24 +140,24 @@ namespace lorrevia.com.LB4.Common
         /// </summary>
         public static String GetTaskCD(WorkSheet inWorkSheet)
         {
-            String userEnterdTaskCD;
-            var checkResult = Code_LB4TaskCD.Check(inWorkSheet[c_Cell_TaskCD], out userEnterdTaskCD);
+            String userEnteredTaskCD;
+            var checkResult = Code_LB4TaskCD.Check(inWorkSheet[c_Cell_TaskCD], out userEnteredTaskCD);
             if (checkResult != Code_LB4TaskCD.CheckResultCode.OK)
             {
                 throw new ExcelErrorException("Task Code", checkResult.ToString(), inWorkSheet.SheetName);
             }
-            return userEnterdTaskCD;
+            return userEnteredTaskCD;
         }
 
         private String doGetJsonTaskName(WorkSheet inWorkSheet)
         {
-            String userEnterdTaskName;
-            var checkResult = Code_LB4TaskName.Check(inWorkSheet[c_Cell_TaskName], out userEnterdTaskName);
+            String userEnteredTaskName;
+            var checkResult = Code_LB4TaskName.Check(inWorkSheet[c_Cell_TaskName], out userEnteredTaskName);
             if (checkResult != Code_LB4TaskName.CheckResultCode.OK)
             {
                 throw new ExcelErrorException("Task Name", checkResult.ToString(), inWorkSheet.SheetName);
             }
-            return userEnterdTaskName;
+            return userEnteredTaskName;
         }
 
         private Boolean doGetJsonEnable(WorkSheet inWorkSheet)
@@ -199,7 +199,7 @@ namespace lorrevia.com.LB4.Common
             }
         }
 
-        private Int32 doGetJsonPauseContition(WorkSheet inWorkSheet)
+        private Int32 doGetJsonPauseCondition(WorkSheet inWorkSheet)
         {
             Int32 value;
             var checkResult = Code_LB4PauseSettingTimeMinutes.Check(inWorkSheet[c_Cell_PauseCondition], out value);
