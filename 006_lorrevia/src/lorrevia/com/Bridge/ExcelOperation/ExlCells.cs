@@ -40,11 +40,11 @@ namespace lorrevia.com.Bridge.ExcelOperation
 		{
 			if( m_ExlCells != null )
 			{
-				foreach( ExlCell  aRow in m_ExlCells )
+				foreach( ExlCell  aCell in m_ExlCells )
 				{
-					if( aRow != null )
+					if( aCell != null )
 					{
-						aRow.Dispose();
+						aCell.Dispose();
 					}
 				}
 				m_ExlCells = null;

@@ -38,7 +38,7 @@ namespace lorrevia.com.Bridge.ExcelOperation
 
 		internal ExlRows( WorkSheet  inWorkSheet )
 		{
-			AddRelease( doRelase ) ;
+			AddRelease( doRelease ) ;
 
 			WorkSheet = inWorkSheet;
 			// Sized from the sheet's RowCount when first created; the sheet discards this object
@@ -47,7 +47,7 @@ namespace lorrevia.com.Bridge.ExcelOperation
 		}
 
 
-		private void doRelase()
+		private void doRelease()
 		{
 			if( m_ExlRows != null )
 			{

@@ -221,8 +221,8 @@ namespace lorrevia.com.Bridge.ExcelOperation
 		/// </summary>
 		private void doGetCellPoint( string inCellID , out int outCol , out int outRow )
 		{
-			bool  CellRow = false;
-			bool  CellCol = false;
+			bool  aHasColumn = false;
+			bool  aHasRow = false;
 			int  aCol = 0;
 			int  aRow = 0;
 			// Upper-casing makes "b3" and "B3" equal.
@@ -233,20 +233,20 @@ namespace lorrevia.com.Bridge.ExcelOperation
 				if( aIndex < 0 )
 				{
 					// A digit before any letter is rejected.
-					if( CellRow == false ) { throw(new UserException_Excel("Invalid CellID:"+inCellID)); }
+					if( aHasColumn == false ) { throw(new UserException_Excel("Invalid CellID:"+inCellID)); }
 
-					int  ToIntValue;
-					if( Int32.TryParse( aChar.ToString() , out ToIntValue ) == false ) { throw(new UserException_Excel("Invalid CellID:"+inCellID)); }
-					aRow = aRow * 10 + ToIntValue;
-					CellCol = true;
+					int  aDigit;
+					if( Int32.TryParse( aChar.ToString() , out aDigit ) == false ) { throw(new UserException_Excel("Invalid CellID:"+inCellID)); }
+					aRow = aRow * 10 + aDigit;
+					aHasRow = true;
 				}
 				else
 				{
 					// A letter after a digit is rejected.
-					if( CellCol ) { throw(new UserException_Excel("Invalid CellID:"+inCellID)); }
+					if( aHasRow ) { throw(new UserException_Excel("Invalid CellID:"+inCellID)); }
 
 					aCol = aCol * 26 + (aIndex + 1);
-					CellRow = true;
+					aHasColumn = true;
 				}
 			}
 			// An input with no digits leaves the row at 0, giving -1, which then fails in the

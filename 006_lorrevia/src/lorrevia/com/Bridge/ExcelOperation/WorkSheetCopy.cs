@@ -54,9 +54,9 @@ namespace lorrevia.com.Bridge.ExcelOperation
 			{
 				// Each sheet COM object is released before the collection, so no references keep
 				// Excel alive.
-				foreach( object  aRows in m_ExcelSheets )
+				foreach( object  aSheet in m_ExcelSheets )
 				{
-					doReleaseComObject( aRows );
+					doReleaseComObject( aSheet );
 				}
 				doReleaseComObject( m_ExcelSheets );
 				m_ExcelSheets = null;
