@@ -462,7 +462,7 @@ namespace lorrevia.com.LB4.Common
             {
                 throw new ExcelErrorException(@"Day of Week", @"Empty", inWorkSheet.SheetName);
             }
-            List<JsonWeekTypeCode> wkWeekOfDay = new List<JsonWeekTypeCode>();
+            List<JsonWeekTypeCode> wkWeekTypes = new List<JsonWeekTypeCode>();
             bool wkAllFlag = false;
             foreach (string item in wkItems.Items)
             {
@@ -478,31 +478,31 @@ namespace lorrevia.com.LB4.Common
                 }
                 else if (item == c_Week_Sun)
                 {
-                    wkWeekOfDay.Add(JsonWeekTypeCode.Sunday);
+                    wkWeekTypes.Add(JsonWeekTypeCode.Sunday);
                 }
                 else if (item == c_Week_Mon)
                 {
-                    wkWeekOfDay.Add(JsonWeekTypeCode.Monday);
+                    wkWeekTypes.Add(JsonWeekTypeCode.Monday);
                 }
                 else if (item == c_Week_Tue)
                 {
-                    wkWeekOfDay.Add(JsonWeekTypeCode.Tuesday);
+                    wkWeekTypes.Add(JsonWeekTypeCode.Tuesday);
                 }
                 else if (item == c_Week_Wed)
                 {
-                    wkWeekOfDay.Add(JsonWeekTypeCode.Wednesday);
+                    wkWeekTypes.Add(JsonWeekTypeCode.Wednesday);
                 }
                 else if (item == c_Week_Thu)
                 {
-                    wkWeekOfDay.Add(JsonWeekTypeCode.Thursday);
+                    wkWeekTypes.Add(JsonWeekTypeCode.Thursday);
                 }
                 else if (item == c_Week_Fri)
                 {
-                    wkWeekOfDay.Add(JsonWeekTypeCode.Friday);
+                    wkWeekTypes.Add(JsonWeekTypeCode.Friday);
                 }
                 else if (item == c_Week_Sat)
                 {
-                    wkWeekOfDay.Add(JsonWeekTypeCode.Saturday);
+                    wkWeekTypes.Add(JsonWeekTypeCode.Saturday);
                 }
                 else
                 {
@@ -510,15 +510,15 @@ namespace lorrevia.com.LB4.Common
                 }
             }
             // 重複チェック
-            wkWeekOfDay.Sort(delegate (JsonWeekTypeCode inX, JsonWeekTypeCode inY)
+            wkWeekTypes.Sort(delegate (JsonWeekTypeCode inX, JsonWeekTypeCode inY)
             {
                 return inX - inY;
             });
-            for (int idx = 1; idx < wkWeekOfDay.Count; idx++)
+            for (int idx = 1; idx < wkWeekTypes.Count; idx++)
             {
-                if (wkWeekOfDay[idx - 1] == wkWeekOfDay[idx])
+                if (wkWeekTypes[idx - 1] == wkWeekTypes[idx])
                 {
-                    throw new ExcelErrorException(@"Day of Week", @"Duplicate " + wkWeekOfDay[idx], inWorkSheet.SheetName);
+                    throw new ExcelErrorException(@"Day of Week", @"Duplicate " + wkWeekTypes[idx], inWorkSheet.SheetName);
                 }
             }
             // 出力
@@ -529,7 +529,7 @@ namespace lorrevia.com.LB4.Common
             else
             {
                 // Days given by name are stored in enum order, not in the order typed.
-                inJsonSchedule_Insert.WeekTypes = wkWeekOfDay.ToArray();
+                inJsonSchedule_Insert.WeekTypes = wkWeekTypes.ToArray();
             }
         }
 
@@ -540,18 +540,18 @@ namespace lorrevia.com.LB4.Common
         /// <param name="inJsonSchedule_Insert">LB4 JsonSchedule</param>
         private void doGetJsonWeekOfMonth(WorkSheet inWorkSheet, JsonSchedule_Insert inJsonSchedule_Insert)
         {
-            string wkWeekOfDay = inWorkSheet[c_Cell_WeekOfMonth];
+            string wkWeekOfMonth = inWorkSheet[c_Cell_WeekOfMonth];
             // The cell is read only for Weekly2; for other types it is ignored.
             if (inJsonSchedule_Insert.ScheduleType != JsonScheduleTypeCode.Weekly2)
             {
                 return;
             }
-            CSV wkItems = new CSV(wkWeekOfDay, CSV.StringStyle.Plain);
+            CSV wkItems = new CSV(wkWeekOfMonth, CSV.StringStyle.Plain);
             if (wkItems.Items.Length == 0)
             {
                 throw new ExcelErrorException(@"Week of Month", @"Empty", inWorkSheet.SheetName);
             }
-            List<int> wkWeekOfMonth = new List<int>();
+            List<int> wkWeekNumbers = new List<int>();
             bool wkAllFlag = false;
             foreach (string item in wkItems.Items)
             {
@@ -578,18 +578,18 @@ namespace lorrevia.com.LB4.Common
                 {
                     throw new ExcelErrorException(@"Week of Month", @"Invalid Item " + item, inWorkSheet.SheetName);
                 }
-                wkWeekOfMonth.Add(wkValue);
+                wkWeekNumbers.Add(wkValue);
             }
             // 重複チェック
-            wkWeekOfMonth.Sort(delegate (int inX, int inY)
+            wkWeekNumbers.Sort(delegate (int inX, int inY)
             {
                 return inX - inY;
             });
-            for (int idx = 1; idx < wkWeekOfMonth.Count; idx++)
+            for (int idx = 1; idx < wkWeekNumbers.Count; idx++)
             {
-                if (wkWeekOfMonth[idx - 1] == wkWeekOfMonth[idx])
+                if (wkWeekNumbers[idx - 1] == wkWeekNumbers[idx])
                 {
-                    throw new ExcelErrorException(@"Week of Month", @"Duplicate " + wkWeekOfMonth[idx], inWorkSheet.SheetName);
+                    throw new ExcelErrorException(@"Week of Month", @"Duplicate " + wkWeekNumbers[idx], inWorkSheet.SheetName);
                 }
             }
             // 出力
@@ -600,7 +600,7 @@ namespace lorrevia.com.LB4.Common
             else
             {
                 // Listed week numbers are stored in ascending order.
-                inJsonSchedule_Insert.WeekNumbers = wkWeekOfMonth.ToArray();
+                inJsonSchedule_Insert.WeekNumbers = wkWeekNumbers.ToArray();
             }
         }
 

@@ -625,7 +625,7 @@ namespace lorrevia.com.LB4.Common
                 && inJsonStep_Insert.ScriptType != JsonScriptTypeCode.Linux_Shell) throw new ExcelErrorException("Script Type", "Unmatch Agent Type", inWorkSheet.SheetName);
             // Read only after the agent/script pairing check, so a pairing error is reported
             // before any script text error.
-            inJsonStep_Insert.ScriptText_String = doGetJsonScript(inWorkSheet);
+            inJsonStep_Insert.ScriptText_String = doGetJsonScriptText(inWorkSheet);
             inJsonStep_Insert.ShutdownRequest = doGetJsonShutdownRequest(inWorkSheet);
             inJsonStep_Insert.TargetNodeCDs = doGetJsonTargetNode(inWorkSheet);
             inJsonStep_Insert.TargetTags = doGetJsonTargetTag(inWorkSheet);
@@ -832,7 +832,7 @@ namespace lorrevia.com.LB4.Common
         /// </summary>
         /// <param name="inWorkSheet">ステップ定義情報を取得するシート</param>
         /// <returns>エクセルから作成したステップ定義JSONのスクリプト（Base64文字列）</returns>
-        string doGetJsonScript(WorkSheet inWorkSheet)
+        string doGetJsonScriptText(WorkSheet inWorkSheet)
         {
             string base64String;
             // The cell holds plain script text. The checker returns it as a Base64 string, which
@@ -970,12 +970,12 @@ namespace lorrevia.com.LB4.Common
         /// <returns>エクセルから作成したステップ定義JSONの入力データダウンロードの有無</returns>
         bool doGetJsonDataDownload(WorkSheet inWorkSheet)
         {
-            bool Download;
-            if (!Boolean.TryParse(inWorkSheet[c_Cell_DataDownload], out Download))
+            bool download;
+            if (!Boolean.TryParse(inWorkSheet[c_Cell_DataDownload], out download))
             {
                 throw new ExcelErrorException("Data Download", inWorkSheet.SheetName);
             }
-            return Download;
+            return download;
         }
 
         /**************************************************************************************/
